@@ -471,7 +471,7 @@ FROM ReclameItem;";
         /// Returns (0, 0) when the row is missing, and 0 for each NULL column. After Initialize the
         /// seeded values are (3, 3).
         /// </summary>
-        public (int voor, int na) GetBlokInstellingen()
+        public (int Voor, int Na) GetBlokInstellingen()
         {
             using var con = new Microsoft.Data.Sqlite.SqliteConnection(_connectionString);
             con.Open();
@@ -514,7 +514,7 @@ FROM ReclameItem;";
         /// A missing row or a NULL column yields an empty string, so callers never receive null
         /// folder paths.
         /// </summary>
-        public (string nieuws, string output) GetMappen()
+        public (string NieuwsMap, string OutputMap) GetMappen()
         {
             using var con = new Microsoft.Data.Sqlite.SqliteConnection(_connectionString);
             con.Open();
@@ -559,10 +559,10 @@ FROM ReclameItem;";
         /// The reader indexes 0 to 7 must match the SELECT column order, and the tuple elements
         /// follow that same order. Any column added to the query must shift the indexes to match.
         /// </summary>
-        public (string begin, bool beginEnabled,
-            string voor, bool voorEnabled,
-            string na, bool naEnabled,
-            string eind, bool eindEnabled) GetJingles()
+        public (string BeginFile, bool BeginChecked,
+            string VoorFile, bool VoorChecked,
+            string NaFile, bool NaChecked,
+            string EindFile, bool EindChecked) GetJingles()
         {
             using var con = new Microsoft.Data.Sqlite.SqliteConnection(_connectionString);
             con.Open();

@@ -105,36 +105,8 @@ namespace RadioAutomation
             {
                 // EXTERNE toevoeging uit lvTracks
 
-                // 1. 24h-slot check
-                if (track.LastPlayed is DateTime lastPlayed)
-                {
-                    // Example: last played at 10:00 with `MinIntervalHours` 24 blocks the drop
-                    // until 10:00 the next day. Only `HH:mm` is shown, so the date is not part of
-                    // the message.
-                    if ((DateTime.Now - lastPlayed).TotalHours < MinIntervalHours)
-                    {
-                        DateTime allowedAgain = lastPlayed.AddHours(MinIntervalHours);
-                        ShowMessage(
-                           $"Dit nummer is recent afgespeeld het kan opnieuw worden ingepland vanaf {allowedAgain:HH:mm}.",
-                           $"This song was recently played and can be rescheduled from {allowedAgain:HH:mm}.",
-                           "Info"
-                        );
-                        return;
-                    }
-                }
-
-                // 2. Dubbelcheck
-                if (IsTrackAlreadyScheduled(track))
-                {
-                    // A track may appear only once in the schedule, so a second copy from the
-                    // library is refused.
-                    ShowMessage(
-                        "Dit nummer staat al in de scheduler.",
-                        "This number is already in the scheduler.",
-                        "Info"
-                    );
+                if (IsRefusedFromLibrary(track))
                     return;
-                }
 
                 // 3. Toevoegen op gewenste plek
                 ListViewItem newScheduleItem = CreateScheduleItem(track);
@@ -160,6 +132,47 @@ namespace RadioAutomation
 
                 scheduler = new Queue<Models.Track>(played.Concat(pending));
             }
+        }
+
+        /// <summary>
+        /// The checks a library track must pass before it joins the schedule, by a drop or a
+        /// double-click: not played within `MinIntervalHours`, and not scheduled already. A refusal
+        /// is shown to the operator.
+        /// </summary>
+        private bool IsRefusedFromLibrary(Track track)
+        {
+            // 1. 24h-slot check
+            if (track.LastPlayed is DateTime lastPlayed)
+            {
+                // Example: last played at 10:00 with `MinIntervalHours` 24 blocks the drop
+                // until 10:00 the next day. Only `HH:mm` is shown, so the date is not part of
+                // the message.
+                if ((DateTime.Now - lastPlayed).TotalHours < MinIntervalHours)
+                {
+                    DateTime allowedAgain = lastPlayed.AddHours(MinIntervalHours);
+                    ShowMessage(
+                       $"Dit nummer is recent afgespeeld het kan opnieuw worden ingepland vanaf {allowedAgain:HH:mm}.",
+                       $"This song was recently played and can be rescheduled from {allowedAgain:HH:mm}.",
+                       "Info"
+                    );
+                    return true;
+                }
+            }
+
+            // 2. Dubbelcheck
+            if (IsTrackAlreadyScheduled(track))
+            {
+                // A track may appear only once in the schedule, so a second copy from the
+                // library is refused.
+                ShowMessage(
+                    "Dit nummer staat al in de scheduler.",
+                    "This number is already in the scheduler.",
+                    "Info"
+                );
+                return true;
+            }
+
+            return false;
         }
 
         /// <summary>

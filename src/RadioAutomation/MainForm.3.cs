@@ -11,16 +11,11 @@ using Microsoft.Data.Sqlite;
 using NAudio.CoreAudioApi;
 using NAudio.Dsp;
 using NAudio.Wave;
-using NAudio.Wave.Compression;
 using NAudio.Wave.SampleProviders;
 using RadioAutomation;
 using RadioAutomation.Models;
-using RadioAutomation.Services;
 using RadioMixerAutomation;
 using RadioMixerAutomation.Properties;
-using RadioMixerAutomation.Services.Audio;
-using RadioMixerAutomation.Services.AutoDj;
-using RadioMixerAutomation.Services.LiveStream;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -133,9 +128,9 @@ namespace RadioAutomation
                 DeviceNumber = item.DeviceNumber
             };
 
-            // The same masterProcessor is wrapped again, so the mix and its settings carry over to
-            // the new device.
-            masterOutput.Init(new SampleToWaveProvider(masterProcessor));
+            // The same outputMeter (after masterProcessor) is wrapped again, so the mix, its
+            // settings and the meters carry over to the new device.
+            masterOutput.Init(new SampleToWaveProvider(outputMeter));
             masterOutput.Play();
         }
 

@@ -129,9 +129,11 @@ public class LiveStreamInput : ISampleProvider, IDisposable
         catch
         {
             // A read error drops the connection but does not cancel the watcher, which then
-            // reconnects after its delays.
+            // reconnects after its delays. Silence keeps the input in the mix meanwhile, so the
+            // reconnected stream is heard.
             DisconnectInternal(cancelReconnect:false);
-            return 0;
+            Array.Clear(buffer, offset, count);
+            return count;
         }
 
         // Als we minder data terugkrijgen dan gevraagd, vul dan de rest met stilte

@@ -30,9 +30,9 @@ namespace RadioMixerAutomation.Audio
 
         public void SetFadeTime(int fadeTimeMs)
         {
-            // Converts milliseconds to samples, e.g. 44100 Hz and 500 ms give 22050; restarting
-            // the countdown here begins a new fade from the current volume.
-            totalFadeSamples = (int)(WaveFormat.SampleRate * fadeTimeMs / 1000.0);
+            // Converts milliseconds to interleaved samples, e.g. 44100 Hz stereo and 500 ms give
+            // 44100; restarting the countdown here begins a new fade from the current volume.
+            totalFadeSamples = (int)(WaveFormat.SampleRate * WaveFormat.Channels * fadeTimeMs / 1000.0);
             fadeSamplesRemaining = totalFadeSamples;
         }
 
