@@ -73,8 +73,9 @@ namespace RadioAutomation
             }
 
             // Checked after the target test, so a drop that is both above the protected range and
-            // on a protected row shows only the first warning.
-            if (movedItem.Index < protectedIndex)
+            // on a protected row shows only the first warning. Only schedule rows are protected;
+            // a library row's index says nothing about the schedule.
+            if (ReferenceEquals(movedItem.ListView, lvSchedule) && movedItem.Index < protectedIndex)
             {
                 ShowMessage(
                     "Het huidige of eerstvolgende nummer kan niet worden verplaatst. Scheduler beschermd",

@@ -25,7 +25,7 @@ namespace RadioMixerAutomation.Tests
         /// <summary>
         /// A handler as the designer wires it: (sender, EventArgs.Empty).
         /// </summary>
-        public static void Click(this object target, string handler) => target.Call(handler, null, EventArgs.Empty);
+        public static void Fire(this object target, string handler) => target.Call(handler, null, EventArgs.Empty);
 
         public static T Field<T>(this object target, string name)
         {

@@ -71,10 +71,11 @@ namespace RadioMixerAutomation.Tests
                     }
                     finally
                     {
+                        var webServer = form.Field<WebServer>("_webServer");
+                        Task.Run(() => webServer.StopAsync()).Wait(10000);
                         form.Close();
                         Pump(100);
                         form.Field<NAudio.Wave.WaveOutEvent>("masterOutput").Stop();
-                        Await(form.Field<WebServer>("_webServer").StopAsync());
                     }
                 }
                 catch (Exception ex)
