@@ -57,11 +57,11 @@ namespace RadioMixerAutomation.Tests
                 NewWorkDir();
 
             Exception error = null;
-            var thread = new Thread(() =>
+            using var done = new ManualResetEventSlim();
+            work.Add(() =>
             {
                 try
                 {
-                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                     var form = new MainForm();
                     form.Show();
                     Pump(200);
@@ -82,13 +82,36 @@ namespace RadioMixerAutomation.Tests
                 {
                     error = ex;
                 }
+                finally
+                {
+                    done.Set();
+                }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            if (!thread.Join(TimeSpan.FromMinutes(2)))
+            if (!done.Wait(TimeSpan.FromMinutes(2)))
                 throw new TimeoutException("The UI test did not finish.");
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
+        /// Every window of the test run lives on this one STA thread, as in the program, so
+        /// Windows Forms' marshalling and awaited continuations reach it.
+        /// </summary>
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> work = StartUiThread();
+
+        private static System.Collections.Concurrent.BlockingCollection<Action> StartUiThread()
+        {
+            var queue = new System.Collections.Concurrent.BlockingCollection<Action>();
+            var thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                foreach (var action in queue.GetConsumingEnumerable())
+                    action();
+            })
+            { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return queue;
         }
 
         public static bool WaitFor(Func<bool> condition, int timeoutMs = 10000)
