@@ -115,9 +115,9 @@ public partial class MainForm : Form
     }
 
     /// <summary>
-    /// Cuts leading and trailing silence measured in windows of sampleRate/50 samples. At 44100 Hz
-    /// a window is 882 samples, and the default 300 ms needs 300/20 = 15 consecutive quiet windows
-    /// before any cut is made.
+    /// Cuts leading and trailing silence measured in windows of 20 ms (sampleRate/50 frames of
+    /// all channels). At 44100 Hz stereo a window is 1764 samples, and the default 300 ms needs
+    /// 300/20 = 15 consecutive quiet windows before any cut is made.
     /// </summary>
     private ISampleProvider TrimSilence(
     ISampleProvider source,
@@ -150,7 +150,7 @@ public partial class MainForm : Form
         int sampleRate = source.WaveFormat.SampleRate;
         int channels = source.WaveFormat.Channels;
 
-        int windowSize = sampleRate / 50;
+        int windowSize = sampleRate / 50 * channels;
         int requiredSilence = silenceMs / 20;
 
         // Integer division drops any tail shorter than one window, so those last samples are never
@@ -195,7 +195,7 @@ public partial class MainForm : Form
 
             // Once 15 quiet windows are counted, start follows each further quiet window. The
             // first loud window resets the counter and stops the scan. Example: 20 quiet windows
-            // then sound moves start to 19*882 = 16758. A quiet run shorter than 15 windows leaves
+            // then sound moves start to 19*1764 = 33516. A quiet run shorter than 15 windows leaves
             // start at 0.
             if (silentCounter >= requiredSilence)
             {
