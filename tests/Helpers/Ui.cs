@@ -148,10 +148,11 @@ namespace RadioMixerAutomation.Tests
         /// Answers every message box that opens from now on with the given button, and records
         /// the texts it showed.
         /// </summary>
-        public static List<string> AnswerMessageBoxes(DialogResult answer)
+        public static List<string> AnswerMessageBoxes(Form owner, DialogResult answer)
         {
             var texts = new List<string>();
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            owner.FormClosed += (s, e) => timer.Dispose();
             timer.Tick += (s, e) =>
             {
                 foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
