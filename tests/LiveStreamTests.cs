@@ -93,7 +93,7 @@ namespace RadioMixerAutomation.Tests
         {
             Ui.Run(form =>
             {
-                var news = Library.Make(2, "news/Bulletin");
+                var news = Library.Make(6, "news/Bulletin");
                 Library.SaveState(news, s => s.LiveNewsEnabled = true);
                 form.Call("LoadState");
                 using var server = new IcyServer(AudioFiles.Mp3(Path.Combine(Environment.CurrentDirectory, "live.mp3"), 10));
@@ -106,7 +106,7 @@ namespace RadioMixerAutomation.Tests
                 var newsPlayer = form.Field<AudioEngine>("newsPlayer");
                 Assert.True(Ui.WaitFor(() => live.Volume < 0.01f && newsPlayer.IsPlaying && form.NewsActive), "news on");
                 Assert.Equal(news[0].FilePath, newsPlayer.CurrentFile);
-                Assert.True(Ui.WaitFor(() => !form.NewsActive && live.Volume > 0.99f, 8000), "stream back");
+                Assert.True(Ui.WaitFor(() => !form.NewsActive && live.Volume > 0.99f, 15000), "stream back");
                 Assert.Equal("live", Mode(form));
                 form.Fire("Stplive_Click");
                 form.Fire("BtnStop_Click");

@@ -29,6 +29,9 @@ namespace RadioMixerAutomation.Tests
             Directory.CreateDirectory(dir);
             Environment.CurrentDirectory = dir;
             Settings["WebPort"] = FreePort();
+            // The test host reads no RadioMixerAutomation.exe.config, where the program keeps these.
+            Settings["WebPassword"] = Web.Admin;
+            Settings["WebLivePassword"] = Web.LiveDj;
             return dir;
         }
 
