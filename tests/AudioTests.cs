@@ -75,9 +75,12 @@ namespace RadioMixerAutomation.Tests
                 devices.SelectedIndex = 1;
                 Assert.NotSame(before, form.Field<WaveOutEvent>("masterOutput"));
                 Assert.Equal(0, form.Field<WaveOutEvent>("masterOutput").DeviceNumber);
-                Ui.Pump(3000);
-                Assert.True(Meter(form) > 0.1f);
+                Ui.Pump(2000);
                 Assert.True(float.Parse(Web.Get("/vumeter", Web.Admin).Body.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture) > 0.1f);
+
+                // The meters follow the new output: silencing the master shows on them.
+                form.MasterProcessor.MasterVolume = 0f;
+                Assert.True(Ui.WaitFor(() => Meter(form) < 0.01f), "meters follow");
                 form.Fire("BtnStop_Click");
             });
         }

@@ -90,6 +90,29 @@ namespace RadioMixerAutomation.Tests
         }
 
         [Fact]
+        public void Crossfade_TakesTheWholeFadeTime()
+        {
+            Ui.Run(form =>
+            {
+                var tracks = Library.Make(10, "Pop/A - 1", "Pop/B - 2");
+                var from = form.Field<AudioEngine>("player1");
+                var to = form.Field<AudioEngine>("player2");
+                from.Play(tracks[0].FilePath);
+                to.Play(tracks[1].FilePath);
+                to.SetVolume(0f);
+
+                var fade = (Task)form.Call("CrossFadeAsync", from, to, 2000);
+                Ui.Pump(1000);
+                Assert.InRange(to.FadeProgress, 0.3f, 0.7f);
+                Assert.True(from.IsPlaying);
+                Ui.Await(fade);
+                Assert.Equal(1f, to.FadeProgress);
+                Assert.False(from.IsPlaying);
+                to.Stop();
+            });
+        }
+
+        [Fact]
         public void News_PlaysNextWhenTheHourAsksForIt()
         {
             Ui.Run(form =>

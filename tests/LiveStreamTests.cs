@@ -51,7 +51,9 @@ namespace RadioMixerAutomation.Tests
                 server.Drop();
                 var input = form.Field<LiveStreamInput>("liveStream");
                 Assert.True(Ui.WaitFor(() => !input.IsConnected, 5000), "drop seen");
+                Assert.True(Ui.WaitFor(() => form.ExternalGetVuMeter().left < 0.05f, 5000), "silent while away");
                 Assert.True(Ui.WaitFor(() => input.IsConnected && server.AudioConnections >= 2, 10000), "reconnect");
+                Assert.True(Ui.WaitFor(() => form.ExternalGetVuMeter().left > 0.05f, 5000), "heard again");
                 Assert.Equal("live", Mode(form));
 
                 form.Fire("Stplive_Click");
