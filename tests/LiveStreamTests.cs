@@ -86,7 +86,7 @@ namespace RadioMixerAutomation.Tests
                 SetAddressInAudioWindow(form, $"http://127.0.0.1:{Ui.FreePort()}/nothing");
                 form.Fire("button2_Click");
                 Assert.True(Ui.WaitFor(() => Mode(form) == "autodj"), "error");
-                Assert.Matches(@"\d\d:\d\d:\d\d \[LIVE\] Connect fout: ", File.ReadAllText(Path.Combine(Ui.BaseDir, "RadioAutomation.log")));
+                Assert.Matches(@"\d\d:\d\d:\d\d \[LIVE\] Connecting error: ", File.ReadAllText(Path.Combine(Ui.BaseDir, "RadioAutomation.log")));
                 form.Fire("BtnStop_Click");
             });
         }
