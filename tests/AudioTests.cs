@@ -120,14 +120,17 @@ namespace RadioMixerAutomation.Tests
             limiter.MasterVolume = 0.5f;
             Assert.InRange(Peak(Run(limiter, 1), 44100), 0.49f, 0.51f);
 
-            var sibilant = new MasterOutputProcessor(Tone(9000, 0.3f));
+            // Full reduction takes a 7 kHz tone down at least 6 dB and leaves 1 kHz as it is.
+            var sibilant = new MasterOutputProcessor(Tone(7000, 0.3f));
             sibilant.DeEsser.Enabled = true;
-            sibilant.DeEsser.Threshold = 0.1f;
-            Assert.InRange(Peak(Run(sibilant, 1), 44100), 0.1f, 0.25f);
-            var low = new MasterOutputProcessor(Tone(200, 0.3f));
+            sibilant.DeEsser.Threshold = 0.01f;
+            sibilant.DeEsser.Reduction = 1f;
+            Assert.InRange(Peak(Run(sibilant, 1), 44100), 0.05f, 0.15f);
+            var low = new MasterOutputProcessor(Tone(1000, 0.3f));
             low.DeEsser.Enabled = true;
-            low.DeEsser.Threshold = 0.1f;
-            Assert.InRange(Peak(Run(low, 1), 44100), 0.29f, 0.31f);
+            low.DeEsser.Threshold = 0.01f;
+            low.DeEsser.Reduction = 1f;
+            Assert.InRange(Peak(Run(low, 1), 44100), 0.295f, 0.305f);
         }
     }
 }

@@ -114,14 +114,15 @@ namespace RadioAutomation.Audio
 
     /// <summary>
     /// Follows the level above 5 kHz per channel; while it passes Threshold, that band is turned
-    /// down by Reduction (0.5 halves it).
+    /// down by Reduction (0.5 halves it). The band is what a 5 kHz low-pass leaves out, so the
+    /// sound below it stays as it is.
     /// </summary>
     public class DeEsser
     {
-        private readonly BiQuadFilter[] highPass =
+        private readonly BiQuadFilter[] lowPass =
         {
-            BiQuadFilter.HighPassFilter(44100, 5000, 0.707f),
-            BiQuadFilter.HighPassFilter(44100, 5000, 0.707f)
+            BiQuadFilter.LowPassFilter(44100, 5000, 0.707f),
+            BiQuadFilter.LowPassFilter(44100, 5000, 0.707f)
         };
         private readonly float[] envelope = new float[2];
 
@@ -138,7 +139,7 @@ namespace RadioAutomation.Audio
             {
                 int channel = i % 2;
                 float sample = buffer[offset + i];
-                float high = highPass[channel].Transform(sample);
+                float high = sample - lowPass[channel].Transform(sample);
 
                 float level = Math.Abs(high);
                 envelope[channel] = level > envelope[channel]
