@@ -50,6 +50,25 @@ namespace RadioMixerAutomation.Tests
                 form.Fire("BtnRemoveSelected_Click");
                 Assert.DoesNotContain("Bohemian   Rhapsody", Titles(form));
                 Assert.Equal("Playlist: 3 Songs", form.Field<Label>("lblPlaylistCount").Text);
+
+                // Add Files, Yes (single files): Mono's file dialog is a form with an editable
+                // file name box and an Open button.
+                var added = Library.Make(1, "Jazz/E - 5", "Jazz/F - 6");
+                Ui.AnswerMessageBoxes(form, DialogResult.Yes);
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Open");
+                    if (dialog == null)
+                        return;
+                    timer.Dispose();
+                    dialog.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = string.Join(" ", added.Select(t => $"\"{t.FilePath}\""));
+                    dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                };
+                timer.Start();
+                form.Fire("BtnAddFiles_Click");
+                Assert.Equal(5, Titles(form).Count);
+                Assert.Equal("Playlist: 5 Songs", form.Field<Label>("lblPlaylistCount").Text);
             });
         }
 

@@ -115,7 +115,13 @@ namespace RadioMixerAutomation.Tests
                 form.Fire("BtnRemoveFromScheduler_Click");
                 Assert.Equal(new[] { tracks[0].FilePath, tracks[1].FilePath }, Queue(form).Select(t => t.FilePath));
                 Assert.Equal(Queue(form).Select(t => t.FilePath), Rows(form));
+                Assert.Equal("Scheduler: 2 Songs", form.Field<Label>("lblSchedulerCount").Text);
                 form.Field<RadioAutomation.Audio.AudioEngine>("player1").Stop();
+
+                // A library track dropped on row 1 joins the schedule there.
+                form.Call("LvSchedule_DragDrop", schedule, Drop(library.Items[2], 1));
+                Assert.Equal(new[] { tracks[0].FilePath, tracks[2].FilePath, tracks[1].FilePath }, Queue(form).Select(t => t.FilePath));
+                Assert.Equal("Scheduler: 3 Songs", form.Field<Label>("lblSchedulerCount").Text);
             });
         }
     }

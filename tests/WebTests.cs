@@ -29,7 +29,11 @@ namespace RadioMixerAutomation.Tests
                 Assert.Equal(2, Web.Get("/scheduler", "pw1").Body.Split('\n').Length);
                 Assert.StartsWith("Pop - ", Web.Get("/scheduler", "pw1").Body);
                 Assert.Matches(@"^[0-9.E-]+;[0-9.E-]+$", Web.Get("/vumeter", "pw1").Body);
+                // The schedule is rebuilt even while the Auto-DJ tab is not showing.
+                form.Field<TabControl>("tabControl1").SelectedIndex = 1;
+                form.Field<Queue<RadioAutomation.Models.Track>>("scheduler").Clear();
                 Assert.Equal("OK", Web.Get("/updatescheduler", "pw2").Body);
+                Assert.NotEmpty(form.Field<Queue<RadioAutomation.Models.Track>>("scheduler"));
                 Assert.Equal("OK", Web.Get("/next", "pw2").Body);
 
                 Assert.Equal((200, "Live_DJ"), Web.Get("/role", Web.LiveDj));

@@ -133,6 +133,7 @@ namespace RadioAutomation
 
                 scheduler = new Queue<Models.Track>(played.Concat(pending));
             }
+            UpdateCounters();
         }
 
         /// <summary>
@@ -431,6 +432,7 @@ namespace RadioAutomation
             // Re-sorts the library and redraws the track list from `playlist`.
             SortPlaylist();
             FillTracksListView(playlist);
+            UpdateCounters();
         }
 
         private void AddFilesViaOpenFileDialog()

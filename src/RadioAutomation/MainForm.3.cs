@@ -77,6 +77,7 @@ namespace RadioAutomation
                     lvSchedule.Items.Remove(item);
                 }
             }
+            UpdateCounters();
         }
 
         private void SortPlaylist()
@@ -432,7 +433,7 @@ namespace RadioAutomation
                 Invoke(new Action(ExternalUpdateScheduler));
                 return;
             }
-            BtnUpdateSchedule.PerformClick();
+            BtnUpdateSchedule_Click(BtnUpdateSchedule, EventArgs.Empty);
         }
 
         public string ExternalNowPlaying()
