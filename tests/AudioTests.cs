@@ -121,16 +121,16 @@ namespace RadioMixerAutomation.Tests
             Assert.InRange(Peak(Run(limiter, 1), 44100), 0.49f, 0.51f);
 
             // Full reduction takes a 7 kHz tone down at least 6 dB and leaves 1 kHz as it is.
-            var sibilant = new MasterOutputProcessor(Tone(7000, 0.3f));
-            sibilant.DeEsser.Enabled = true;
-            sibilant.DeEsser.Threshold = 0.01f;
-            sibilant.DeEsser.Reduction = 1f;
-            Assert.InRange(Peak(Run(sibilant, 1), 44100), 0.05f, 0.15f);
-            var low = new MasterOutputProcessor(Tone(1000, 0.3f));
-            low.DeEsser.Enabled = true;
-            low.DeEsser.Threshold = 0.01f;
-            low.DeEsser.Reduction = 1f;
-            Assert.InRange(Peak(Run(low, 1), 44100), 0.295f, 0.305f);
+            float DeEssed(double frequency)
+            {
+                var processor = new MasterOutputProcessor(Tone(frequency, 0.3f));
+                processor.DeEsser.Enabled = true;
+                processor.DeEsser.Threshold = 0.01f;
+                processor.DeEsser.Reduction = 1f;
+                return Peak(Run(processor, 1), 44100);
+            }
+            Assert.InRange(DeEssed(7000), 0.05f, 0.15f);
+            Assert.InRange(DeEssed(1000), 0.295f, 0.305f);
         }
     }
 }

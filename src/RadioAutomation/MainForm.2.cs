@@ -375,12 +375,12 @@ namespace RadioAutomation
         /// <summary>
         /// Converts decibels to linear amplitude: 0 dB gives 1.0 and −6 dB gives about 0.501.
         /// </summary>
-        private float DbToGain(int db) => (float)Math.Pow(10, db / 20.0);
+        internal static float DbToGain(int db) => (float)Math.Pow(10, db / 20.0);
 
         /// <summary>
         /// Converts linear amplitude to rounded decibels: 0.5 gives −6.02, stored as −6.
         /// </summary>
-        private int GainToDb(float gain)
+        internal static int GainToDb(float gain)
             => (int)Math.Round(20 * Math.Log10(gain));
 
 

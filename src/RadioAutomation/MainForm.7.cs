@@ -85,7 +85,7 @@ namespace RadioAutomation
                 return;
 
             scheduler.Enqueue(track);
-            lvSchedule.Items.Add(CreateScheduleItem(track));
+            AddScheduleItem(track);
             UpdateCounters();
         }
 

@@ -2,7 +2,7 @@
  * The window of the "Audio" button. Bind fills the controls from the master processor, and from
  * then on every change is applied to that processor at once, so the output changes while the
  * user turns a knob. The live stream address is only kept here: MainForm hands it in and reads it
- * back when the window closes. Equalizer bands are shown in dB and converted like MainForm's
+ * back when the window closes. Equalizer bands are shown in dB and converted with MainForm's
  * DbToGain and GainToDb; the AGC target is shown in percent and its speed in steps of 0.002.
  */
 using RadioAutomation.Audio;
@@ -84,29 +84,27 @@ namespace RadioAutomation
             processor.MasterVolume = (float)nudVolume.Value / 100f;
             processor.LimiterEnabled = chkLimiter.Checked;
             processor.LimiterThreshold = (float)nudLimiterThreshold.Value / 100f;
-            processor.LimiterMakeUpGain = DbToGain(nudLimiterGain.Value);
+            processor.LimiterMakeUpGain = MainForm.DbToGain((int)nudLimiterGain.Value);
             processor.DeEsser.Enabled = chkDeEsser.Checked;
             processor.DeEsser.Threshold = (float)nudDeEsserThreshold.Value / 100f;
             processor.DeEsser.Reduction = (float)nudDeEsserReduction.Value / 100f;
 
-            processor.Equalizer.BassGain = DbToGain(nudEqBass.Value);
-            processor.Equalizer.LowMidGain = DbToGain(nudEqLowMid.Value);
-            processor.Equalizer.MidGain = DbToGain(nudEqMid.Value);
-            processor.Equalizer.HighMidGain = DbToGain(nudEqHighMid.Value);
-            processor.Equalizer.HighGain = DbToGain(nudEqHigh.Value);
+            processor.Equalizer.BassGain = MainForm.DbToGain((int)nudEqBass.Value);
+            processor.Equalizer.LowMidGain = MainForm.DbToGain((int)nudEqLowMid.Value);
+            processor.Equalizer.MidGain = MainForm.DbToGain((int)nudEqMid.Value);
+            processor.Equalizer.HighMidGain = MainForm.DbToGain((int)nudEqHighMid.Value);
+            processor.Equalizer.HighGain = MainForm.DbToGain((int)nudEqHigh.Value);
 
             processor.Agc.Enabled = chkAgc.Checked;
             processor.Agc.TargetLevel = (float)nudAgcTarget.Value / 100f;
             processor.Agc.AdaptSpeed = (float)nudAgcSpeed.Value * 0.002f;
         }
 
-        private static float DbToGain(decimal db) => (float)Math.Pow(10, (double)db / 20.0);
-
         /// <summary>
         /// The processor's value in whole dB or percent, kept inside the control's range.
         /// </summary>
         private static decimal Db(float gain, NumericUpDown nud)
-            => Math.Clamp((decimal)Math.Round(20 * Math.Log10(Math.Max(gain, 0.0001f))), nud.Minimum, nud.Maximum);
+            => Math.Clamp(MainForm.GainToDb(Math.Max(gain, 0.0001f)), nud.Minimum, nud.Maximum);
 
         private static decimal Percent(float fraction, NumericUpDown nud)
             => Math.Clamp((decimal)Math.Round(fraction * 100), nud.Minimum, nud.Maximum);
