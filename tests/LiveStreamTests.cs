@@ -1,3 +1,4 @@
+using NAudio.Wave;
 using NAudio.Wave.SampleProviders;
 using RadioAutomation;
 using RadioAutomation.Audio;
@@ -116,6 +117,21 @@ namespace RadioMixerAutomation.Tests
             });
         }
 
+        /// <summary>
+        /// A reader that fails just after the watcher's reconnect has installed a new one.
+        /// </summary>
+        private class FailsAfterAReconnect : ISampleProvider
+        {
+            public Action Reconnect;
+            public WaveFormat WaveFormat => WaveFormat.CreateIeeeFloatWaveFormat(44100, 2);
+
+            public int Read(float[] buffer, int offset, int count)
+            {
+                Reconnect();
+                throw new IOException("The stream connection was closed.");
+            }
+        }
+
         [Fact]
         public void LiveStreamInput_ReadsTitlesAndTimesOutOnSilence()
         {
@@ -126,11 +142,24 @@ namespace RadioMixerAutomation.Tests
                 input.Call("ParseMetadata", meta);
             Assert.Equal(new[] { "A - B", "C" }, titles);
 
+            // An ended stream is padded with silence, which is no audio, and its reader is dropped.
+            var buffer = new float[100];
+            input.SetField("sampleProvider", new BufferedSampleProvider(new float[0], WaveFormat.CreateIeeeFloatWaveFormat(44100, 2)));
+            Assert.Equal(100, input.Read(buffer, 0, 100));
+            Assert.Null(input.Field<ISampleProvider>("sampleProvider"));
             Assert.False(input.IsSilentTooLong());
             Thread.Sleep(1100);
+            input.Read(buffer, 0, 100);
             Assert.True(input.IsSilentTooLong());
             input.ResetSilenceState();
             Assert.False(input.IsSilentTooLong());
+
+            using var server = new IcyServer(AudioFiles.Mp3(Path.Combine(Path.GetTempPath(), "live.mp3"), 10));
+            Assert.True(input.Connect(server.Url));
+            input.SetField("sampleProvider", new FailsAfterAReconnect { Reconnect = () => input.Connect(server.Url) });
+            input.Read(buffer, 0, 100);
+            Assert.True(input.IsConnected && input.WaveFormat != null, "the new reader is kept");
+            input.Disconnect();
         }
     }
 }

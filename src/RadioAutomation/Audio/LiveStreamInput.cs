@@ -52,6 +52,11 @@ public class LiveStreamInput : ISampleProvider, IDisposable
     /// </summary>
     private volatile bool reconnecting = false;
     private volatile bool manualStop = false;
+    /// <summary>
+    /// Held while Connect installs a reader and while a failed Read drops one, so the audio thread
+    /// never drops a reader that the watcher's reconnect has just installed.
+    /// </summary>
+    private readonly object readerLock = new object();
 
     public bool IsConnected { get; private set; }
 
@@ -79,13 +84,19 @@ public class LiveStreamInput : ISampleProvider, IDisposable
             // The 200 ms persistence window in Read counts from connect time.
             audioAboveThresholdSince = DateTime.Now;
 
-            reader = new MediaFoundationReader(url);
-            sampleProvider = reader.ToSampleProvider();
+            var newReader = new MediaFoundationReader(url);
+            lock (readerLock)
+            {
+                reader = newReader;
+                sampleProvider = reader.ToSampleProvider();
+            }
 
             metadataCts = new CancellationTokenSource();
             // The title reader runs on the thread pool with its own HTTP request;
-            // DisconnectInternal cancels its token.
-            _ = Task.Run(() => MetadataLoop(url, metadataCts.Token));
+            // DisconnectInternal cancels its token, which is taken here so a later Connect or
+            // Disconnect cannot swap or clear it before the task starts.
+            var metadataToken = metadataCts.Token;
+            _ = Task.Run(() => MetadataLoop(url, metadataToken));
 
             IsConnected = true;
 
@@ -121,17 +132,26 @@ public class LiveStreamInput : ISampleProvider, IDisposable
 
         MainForm.Instance?.NotifyLiveRead();
 
+        var provider = sampleProvider;
         int read;
         try
         {
-            read = sampleProvider.Read(buffer, offset, count);
+            read = provider.Read(buffer, offset, count);
+            // A read of nothing is the end of the stream, handled as a dropped connection.
+            if (read == 0)
+                throw new EndOfStreamException();
         }
         catch
         {
             // A read error drops the connection but does not cancel the watcher, which then
             // reconnects after its delays. Silence keeps the input in the mix meanwhile, so the
-            // reconnected stream is heard.
-            DisconnectInternal(cancelReconnect:false);
+            // reconnected stream is heard. Only the reader that failed is dropped, not one a
+            // reconnect has installed since.
+            lock (readerLock)
+            {
+                if (provider == sampleProvider)
+                    DisconnectInternal(cancelReconnect:false);
+            }
             Array.Clear(buffer, offset, count);
             return count;
         }
@@ -140,9 +160,7 @@ public class LiveStreamInput : ISampleProvider, IDisposable
         // Dit garandeert dat de mixer altijd een volledige buffer krijgt
         if (read < count)
         {
-            // A short read also counts as fresh audio, so it resets the silence timeout.
-            lastAudioTime = DateTime.Now;
-            MainForm.Instance?.NotifyLiveAudio();
+            // The padding is not audio, so it leaves the silence timeout running.
             Array.Clear(buffer, offset + read, count - read);
             read = count;
         }
@@ -372,9 +390,9 @@ public class LiveStreamInput : ISampleProvider, IDisposable
         if (idx < 0) return;
 
         // For "StreamTitle='Artist - Song';", start points just past the opening quote and end at
-        // the next quote, which gives "Artist - Song".
+        // the closing quote and semicolon, which gives "Artist - Song", apostrophes included.
         int start = idx + prefix.Length;
-        int end = meta.IndexOf("'", start);
+        int end = meta.IndexOf("';", start);
 
         if (end <= start) return;
 
