@@ -52,23 +52,45 @@ namespace RadioMixerAutomation.Tests
                 Assert.Equal("Playlist: 3 Songs", form.Field<Label>("lblPlaylistCount").Text);
 
                 // Add Files, Yes (single files): Mono's file dialog is a form with an editable
-                // file name box and an Open button.
+                // file name box and an Open button. No (a folder tree): Mono's folder dialog takes
+                // the folder through its dialog object and an OK button.
                 var added = Library.Make(1, "Jazz/E - 5", "Jazz/F - 6");
-                Ui.AnswerMessageBoxes(form, DialogResult.Yes);
+                var answer = DialogResult.Yes;
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (s, e) =>
                 {
-                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Open");
-                    if (dialog == null)
-                        return;
-                    timer.Dispose();
-                    dialog.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = string.Join(" ", added.Select(t => $"\"{t.FilePath}\""));
-                    dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                    foreach (var dialog in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (dialog.GetType().Name.Contains("MessageBox"))
+                        {
+                            dialog.DialogResult = answer;
+                            dialog.Close();
+                        }
+                        else if (dialog.Text == "Open")
+                        {
+                            dialog.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = string.Join(" ", added.Select(t => $"\"{t.FilePath}\""));
+                            dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                        }
+                        else if (dialog.Text == "Browse For Folder")
+                        {
+                            dialog.Field<FolderBrowserDialog>("owner").SelectedPath = Path.GetFullPath(Path.Combine("lib", "Blues"));
+                            dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                        }
+                    }
                 };
+                form.FormClosed += (s, e) => timer.Dispose();
                 timer.Start();
                 form.Fire("BtnAddFiles_Click");
                 Assert.Equal(5, Titles(form).Count);
                 Assert.Equal("Playlist: 5 Songs", form.Field<Label>("lblPlaylistCount").Text);
+
+                // The folder's FLAC file is taken, as the file dialog takes one.
+                Library.Make(1, "Blues/G - 7");
+                File.WriteAllBytes(Path.Combine("lib", "Blues", "H - 8.flac"), new byte[] { 0x66, 0x4C, 0x61, 0x43 });
+                answer = DialogResult.No;
+                form.Fire("BtnAddFiles_Click");
+                Assert.True(Ui.WaitFor(() => form.Field<Label>("lblPlaylistCount").Text == "Playlist: 7 Songs"), "folder added");
+                Assert.Contains("8", Titles(form));
             });
         }
 

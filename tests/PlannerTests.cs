@@ -203,6 +203,10 @@ namespace RadioMixerAutomation.Tests
                 var normal = All(form.Call("NormalizeToDb", new BufferedSampleProvider(Clip(0, 1, 0, 0.05f), format), -16f));
                 double rms = Math.Sqrt(normal.Average(s => s * s));
                 Assert.InRange(20 * Math.Log10(rms), -16.1, -15.9);
+                // One loud peak in a quiet clip: the gain stops where the peak reaches full scale.
+                var peaked = Clip(0, 1, 0, 0.05f);
+                peaked[100] = 0.9f;
+                Assert.InRange(All(form.Call("NormalizeToDb", new BufferedSampleProvider(peaked, format), -16f)).Max(s => Math.Abs(s)), 0.99f, 1.0f);
             });
         }
     }

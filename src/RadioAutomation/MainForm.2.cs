@@ -329,7 +329,7 @@ namespace RadioAutomation
                     High = GainToDb(masterProcessor.Equalizer.HighGain),
                     AgcEnabled = masterProcessor.Agc.Enabled,
                     AgcTarget = (int)(masterProcessor.Agc.TargetLevel * 100),
-                    AgcSpeed = (int)(masterProcessor.Agc.AdaptSpeed / 0.002f)
+                    AgcSpeed = (int)Math.Round(masterProcessor.Agc.AdaptSpeed / 0.002f)
                 };
 
                 // The same file next to the executable is read back by `LoadEqOnStartup`.
@@ -477,14 +477,26 @@ namespace RadioAutomation
                 ShowMessage("Bestanden toevoegen...", "Add files...", "Info");
 
                 // Extensions are compared after `ToLower`, so ".MP3" matches as well.
-                var extensions = new[] { ".mp3", ".wav", ".wma", ".mpeg" };
+                var extensions = new[] { ".mp3", ".wav", ".wma", ".flac", ".mpeg" };
 
                 // 🔥 bestanden verzamelen in background thread
-                var files = await Task.Run(() =>
-                    Directory.GetFiles(fbd.SelectedPath, "*.*", SearchOption.AllDirectories)
-                        .Where(f => extensions.Contains(Path.GetExtension(f).ToLower()))
-                        .ToList()
-                );
+                List<string> files;
+                try
+                {
+                    files = await Task.Run(() =>
+                        Directory.GetFiles(fbd.SelectedPath, "*.*", SearchOption.AllDirectories)
+                            .Where(f => extensions.Contains(Path.GetExtension(f).ToLower()))
+                            .ToList()
+                    );
+                }
+                catch (Exception ex)
+                {
+                    // A subfolder that cannot be read stops the scan; the error is shown and the
+                    // button given back, instead of ending the program.
+                    ShowMessage("Map lezen mislukt: " + ex.Message, "Reading the folder failed: " + ex.Message, "Error");
+                    BtnAddFiles.Enabled = true;
+                    return;
+                }
 
                 // 🔥 batch add
                 lvTracks.BeginUpdate();

@@ -382,6 +382,8 @@ namespace RadioAutomation
 
         public List<string> ExternalGetNext10SchedulerItems()
         {
+            if (InvokeRequired)
+                return (List<string>)Invoke(new Func<List<string>>(ExternalGetNext10SchedulerItems));
             // Reads the queue front to back without removing anything; Take stops at
             // MAX_RECENT_FOLDERS entries or at the end of a shorter queue.
             return scheduler.Take(MAX_RECENT_FOLDERS).Select(t => $"{t.FolderName} - {t.Artist} - {t.Title}").ToList();
@@ -763,10 +765,10 @@ namespace RadioAutomation
 
             float gain = vuGain;
 
-            // Here the level is divided by vuGain, unlike the paint handlers which multiply; with
-            // gain 1.0 a level of 0.9 gives block 72 and lights the clip LED.
-            int filledLeftFinal = Math.Clamp((int)((vuLeft / gain) * totalBlocks), 0, totalBlocks - 1);
-            int filledRightFinal = Math.Clamp((int)((vuRight / gain) * totalBlocks), 0, totalBlocks - 1);
+            // The level is multiplied by vuGain, as in the paint handlers; with gain 1.0 a level of
+            // 0.9 gives block 72 and lights the clip LED.
+            int filledLeftFinal = Math.Clamp((int)((vuLeft * gain) * totalBlocks), 0, totalBlocks - 1);
+            int filledRightFinal = Math.Clamp((int)((vuRight * gain) * totalBlocks), 0, totalBlocks - 1);
 
             panelClipLeft.BackColor = (filledLeftFinal >= 72) ? Color.Red : Color.DarkRed;
             panelClipRight.BackColor = (filledRightFinal >= 72) ? Color.Red : Color.DarkRed;
@@ -933,8 +935,7 @@ namespace RadioAutomation
 
             foreach (var track in scheduler)
             {
-                bool isAd = lastLoadedState.Advertisements
-                    .Any(a => string.Equals(a.FilePath, track.FilePath, StringComparison.OrdinalIgnoreCase));
+                bool isAd = queuedAdFiles.Contains(track.FilePath);
 
                 if (isAd && !validAdFiles.Contains(track.FilePath))
                 {
@@ -1049,6 +1050,7 @@ namespace RadioAutomation
             // 0 to match.
             scheduler = new Queue<Track>(list);
             lvSchedule.Items.Insert(0, CreateScheduleItem(adTrack));
+            queuedAdFiles.Add(adTrack.FilePath);
 
             lastInsertedWasAdvertisement = true;
         }

@@ -183,21 +183,22 @@ namespace RadioAutomation
         }
 
         /// <summary>
-        /// Acts only when DateTime.Now.Minute differs from lastProcessedHour, so a timer that ticks
-        /// several times a minute generates once per minute value. lastProcessedHour is updated
+        /// Acts only when DateTime.Now.Hour differs from lastProcessedHour, so a timer that ticks
+        /// several times an hour generates once per hour. lastProcessedHour is updated
         /// before generating, so a failure is not retried until the value changes again.
         /// BackgroundTimerTick uses the same field, so whichever of the two runs first after a
         /// change uses it up for both.
         /// </summary>
         private void plannerTimer_Tick(object sender, EventArgs e)
         {
-            int currentHour = DateTime.Now.Minute;
+            int currentHour = DateTime.Now.Hour;
             if (currentHour != lastProcessedHour)
             {
                 lastProcessedHour = currentHour;
                 if (planner.GenerateTestFile(outputFolder, out string errorMessage))
                 {
                     lblPlannerStatus.Text = T("File created at:", "FileCreatedAt") + " " + DateTime.Now.ToLongTimeString();
+                    lblPlannerStatus.ForeColor = Color.Green;
                 }
                 else
                 {
@@ -244,9 +245,9 @@ namespace RadioAutomation
         private void BackgroundTimerTick()
         {
 
-            // Uses the same minute-based gate and the same lastProcessedHour field as
+            // Uses the same hour-based gate and the same lastProcessedHour field as
             // plannerTimer_Tick.
-            int currentHour = DateTime.Now.Minute;
+            int currentHour = DateTime.Now.Hour;
             // * if the user selected ReclameFiles then it will only select one file
             if (currentHour != lastProcessedHour)
             {
@@ -1032,6 +1033,7 @@ namespace RadioAutomation
             }
             catch (Exception ex)
             {
+                fout = ex.Message;
                 return false;
             }
         }

@@ -314,9 +314,11 @@ public partial class MainForm : Form
         // Verschil naar target
         float gainDb = targetDb - currentDb;
 
-        // dB -> lineair
+        // dB -> lineair, no more than brings the loudest sample to full scale, so the clip is
+        // never pushed into clipping.
         float gainLinear =
             (float)Math.Pow(10, gainDb / 20f);
+        gainLinear = Math.Min(gainLinear, 1f / allSamples.Max(s => Math.Abs(s)));
 
         // Gain toepassen
         for (int i = 0; i < allSamples.Count; i++)

@@ -52,7 +52,7 @@ namespace RadioAutomation
         /// </summary>
         private void BtnRefreshFiles_Click(object sender, EventArgs e)
         {
-            var extensions = new[] { ".mp3", ".wav", ".wma", ".mpeg" };
+            var extensions = new[] { ".mp3", ".wav", ".wma", ".flac", ".mpeg" };
             var folders = playlist
                 .Select(t => Path.GetDirectoryName(t.FilePath))
                 .Distinct(StringComparer.OrdinalIgnoreCase)

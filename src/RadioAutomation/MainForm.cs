@@ -262,6 +262,11 @@ namespace RadioAutomation
         /// </summary>
         List<AdRuntime> adRuntimeList = new List<AdRuntime>();
         DateTime lastAdScheduledTime = DateTime.MinValue;
+        /// <summary>
+        /// The files the advertisement timer has queued, so a queued advert is still known as one
+        /// after it is deleted from the advertisement list.
+        /// </summary>
+        readonly HashSet<string> queuedAdFiles = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// Volume wrapper for the live stream; UnregisterFromMaster must receive this same
@@ -491,10 +496,10 @@ namespace RadioAutomation
             ["Error selecting advertisement files:"] = "Fout bij kiezen reclame bestanden:",
             ["Error selecting news folder:"] = "Fout bij kiezen nieuwsmap:",
             ["Total:"] = "Totaal:",
-            ["Kies begin jingle"] = "Choose begin jingle",
-            ["Kies voor nieuws jingle"] = "Choose before news jingle",
-            ["Kies na nieuws jingle"] = "Choose after news jingle",
-            ["Kies eind jingle"] = "Choose end jingle",
+            ["Kies begin jingle"] = "Kies begin jingle",
+            ["Kies voor nieuws jingle"] = "Kies voor nieuws jingle",
+            ["Kies na nieuws jingle"] = "Kies na nieuws jingle",
+            ["Kies eind jingle"] = "Kies eind jingle",
             ["Remove selected item"] = "Verwijder geselecteerd item",
             ["No advertisement folder selected"] = "Geen reclame map geselecteerd",
             ["Settings"] = "Instellingen",
