@@ -47,45 +47,51 @@ public class WebServer
 
         var now = DateTime.Now;
 
-        foreach (var key in _activeLogins.Keys.ToList())
+        // Requests arrive on several threads at once, so the login tables are changed under one
+        // lock, which GetActiveUsers and RemoveActiveLogin take as well.
+        lock (_activeLogins)
         {
-            if (now - _activeLogins[key] > LoginTimeout)
+            foreach (var key in _activeLogins.Keys.ToList())
             {
-                var expired = Users.FirstOrDefault(u => u.Password == key);
-                _activeLogins.Remove(key);
+                if (now - _activeLogins[key] > LoginTimeout)
+                {
+                    var expired = Users.FirstOrDefault(u => u.Password == key);
+                    _activeLogins.Remove(key);
+                }
             }
-        }
-        if (pw == Password)
-        {
-            _activeUsers[pw] = now;
-            _activeLogins[pw] = now;
-            return WebUserRole.Admin;
-        }
-
-        if (pw == LivePassword)
-        {
-            _activeUsers[pw] = now;
-            _activeLogins[pw] = now;
-            return WebUserRole.Live_DJ;
-        }
-
-        // Externe individuele user
-        var user = Users.FirstOrDefault(u => u.Password == pw);
-        if (user != null)
-        {
-            _activeUsers[pw] = now;
-            if (!_activeLogins.ContainsKey(pw))
+            if (pw == Password)
+            {
+                _activeUsers[pw] = now;
                 _activeLogins[pw] = now;
-            return user.Role == "Admin"
-                ? WebUserRole.Admin
-                : WebUserRole.Live_DJ;
-        }
+                return WebUserRole.Admin;
+            }
 
-        return WebUserRole.None;
+            if (pw == LivePassword)
+            {
+                _activeUsers[pw] = now;
+                _activeLogins[pw] = now;
+                return WebUserRole.Live_DJ;
+            }
+
+            // Externe individuele user
+            var user = Users.FirstOrDefault(u => u.Password == pw);
+            if (user != null)
+            {
+                _activeUsers[pw] = now;
+                if (!_activeLogins.ContainsKey(pw))
+                    _activeLogins[pw] = now;
+                return user.Role == "Admin"
+                    ? WebUserRole.Admin
+                    : WebUserRole.Live_DJ;
+            }
+
+            return WebUserRole.None;
+        }
     }
     public void RemoveActiveLogin(string password)
     {
-        _activeLogins.Remove(password);
+        lock (_activeLogins)
+            _activeLogins.Remove(password);
     }
     private bool IsAuthorized(HttpContext context)
     {
@@ -113,26 +119,29 @@ public class WebServer
     {
         var list = new List<string>();
 
-        foreach (var kv in _activeLogins)
+        lock (_activeLogins)
         {
-            var pw = kv.Key;
-            var lastSeen = kv.Value;
-
-            if (pw == Password)
+            foreach (var kv in _activeLogins)
             {
-                list.Add("Admin (master) – Online");
-                continue;
-            }
+                var pw = kv.Key;
+                var lastSeen = kv.Value;
 
-            if (pw == LivePassword)
-            {
-                list.Add("Live DJ (default) – Online");
-                continue;
-            }
-            var user = Users.FirstOrDefault(u => u.Password == pw);
-            if (user != null)
-                list.Add(user.Name + " (" + user.Role + ") – Online");
+                if (pw == Password)
+                {
+                    list.Add("Admin (master) – Online");
+                    continue;
+                }
 
+                if (pw == LivePassword)
+                {
+                    list.Add("Live DJ (default) – Online");
+                    continue;
+                }
+                var user = Users.FirstOrDefault(u => u.Password == pw);
+                if (user != null)
+                    list.Add(user.Name + " (" + user.Role + ") – Online");
+
+            }
         }
 
         return list;
@@ -701,7 +710,10 @@ RadioAutomation.Logger.Log(
                 return;
             }
 
-            await c.Response.WriteAsync(string.Join("\n", _chatMessages));
+            string chat;
+            lock (_chatMessages)
+                chat = string.Join("\n", _chatMessages);
+            await c.Response.WriteAsync(chat);
         });
         app.MapGet("/chat/send", async c =>
         {
@@ -758,11 +770,16 @@ RadioAutomation.Logger.Log(
             var msg = c.Request.Query["msg"].ToString();
             if (string.IsNullOrWhiteSpace(msg)) return;
 
-            _chatMessages.Add($"{DateTime.Now:HH:mm} {userName}: {msg}");
-            if (_chatMessages.Count > 50)
-                _chatMessages.RemoveAt(0);
+            // Several senders and readers can be here at once, so the list and its file are
+            // changed under one lock.
+            lock (_chatMessages)
+            {
+                _chatMessages.Add($"{DateTime.Now:HH:mm} {userName}: {msg}");
+                if (_chatMessages.Count > 50)
+                    _chatMessages.RemoveAt(0);
 
-            File.WriteAllLines("chat.txt", _chatMessages);
+                File.WriteAllLines("chat.txt", _chatMessages);
+            }
             await c.Response.WriteAsync("OK");
         });
         app.MapGet("/whoami", async c =>

@@ -35,9 +35,7 @@ namespace RadioMixerAutomation.Tests
                 hours.Single(b => b.Text == "08").PerformClick();
                 hours.Single(b => b.Text == "08").PerformClick();
                 window.Field<Panel>("panelDays").Controls.OfType<Button>().Single(b => (int)b.Tag == 2).PerformClick();
-                // Choosing an ad whose switch or minute differs from the shown ones redraws the
-                // list and drops the choice, so the ad is chosen a second time before Delete.
-                list.SelectedIndex = 0;
+                // This ad's switch and minute differ from the shown ones; it stays chosen for Delete.
                 list.SelectedIndex = 0;
                 window.Fire("btnDelete_Click");
                 window.Close();
@@ -82,6 +80,18 @@ namespace RadioMixerAutomation.Tests
                 form.Field<Queue<Track>>("scheduler").Dequeue();
                 form.Fire("AdTimer_Tick");
                 Assert.Single(form.Field<Queue<Track>>("scheduler"));
+
+                // A queued ad deleted in the advertisement window leaves the queue.
+                form.SetField("lastAdScheduledTime", DateTime.MinValue);
+                form.Fire("AdTimer_Tick");
+                Assert.Equal(2, form.Field<Queue<Track>>("scheduler").Count);
+                form.Fire("btnAdvertisement_Click");
+                var window = Application.OpenForms.OfType<AdvertisementForm>().Single();
+                window.Field<ListBox>("lstAds").SelectedIndex = 0;
+                window.Fire("btnDelete_Click");
+                window.Close();
+                Ui.Pump(100);
+                Assert.Equal(new[] { music[0].FilePath }, form.Field<Queue<Track>>("scheduler").Select(t => t.FilePath));
                 form.SetField("autoDjRunning", false);
             });
         }

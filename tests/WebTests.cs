@@ -77,6 +77,14 @@ namespace RadioMixerAutomation.Tests
                 Assert.Equal(2, File.ReadAllLines("chat.txt").Length);
                 Assert.Equal(401, Web.Get("/chat/send?msg=x").Status);
 
+                // Two hundred users at once: every chat, role check and online list answers.
+                SaveUsers(Enumerable.Range(0, 200).Select(i => new WebUser { Name = "u" + i, Password = "p" + i, Role = "Live_DJ" }).ToArray());
+                form.LoadWebUsers();
+                var calls = Task.WhenAll(Enumerable.Range(0, 200).SelectMany(i =>
+                    new[] { "/chat/send?msg=hi", "/role", "/activeusers", "/chat" }.Select(path => Web.GetAsync(path, "p" + i))));
+                Assert.All(Ui.Await(calls), call => Assert.Equal(200, call.Status));
+                Assert.Equal(50, File.ReadAllLines("chat.txt").Length);
+
                 var logins = form.Field<WebServer>("_webServer").Field<Dictionary<string, DateTime>>("_activeLogins");
                 Web.Get("/role", Web.LiveDj);
                 logins[Web.LiveDj] = DateTime.Now.AddMinutes(-4);
@@ -136,10 +144,22 @@ namespace RadioMixerAutomation.Tests
                 Assert.Equal(401, Web.Get("/status", "secret").Status);
 
                 int oldPort = Ui.Port, newPort = Ui.FreePort();
-                window.Field<TextBox>("txtWebPort").Text = newPort.ToString();
+                var port = window.Field<TextBox>("txtWebPort");
+                port.Text = "70000";
                 window.Fire("btnSaveWebPort_Click");
-                Assert.True(Ui.WaitFor(() => boxes.Count == 6), "restart");
-                Assert.Equal("Webserver restarted on new port", boxes[5]);
+                Assert.Equal("Invalid port", boxes[5]);
+                Assert.Equal(oldPort, Ui.Port);
+                var taken = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, 0);
+                taken.Start();
+                port.Text = ((System.Net.IPEndPoint)taken.LocalEndpoint).Port.ToString();
+                window.Fire("btnSaveWebPort_Click");
+                Assert.True(Ui.WaitFor(() => boxes.Count == 7), "failed restart shown");
+                Assert.Contains(port.Text, boxes[6]);
+                taken.Stop();
+                port.Text = newPort.ToString();
+                window.Fire("btnSaveWebPort_Click");
+                Assert.True(Ui.WaitFor(() => boxes.Count == 8), "restart");
+                Assert.Equal("Webserver restarted on new port", boxes[7]);
                 Assert.Equal((200, "stopped"), Web.Get("/status", Web.Admin, newPort));
                 Assert.Contains($"http://localhost:{newPort}", window.Field<Control>("webView21").Text);
                 Assert.ThrowsAny<Exception>(() => Web.Get("/status", Web.Admin, oldPort));

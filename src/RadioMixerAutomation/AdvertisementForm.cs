@@ -172,7 +172,7 @@ namespace RadioMixerAutomation
                 };
                 btn.FlatAppearance.BorderSize = 0;
 
-                GraphicsPath path = new GraphicsPath();
+                using GraphicsPath path = new GraphicsPath();
                 path.AddEllipse(
                     0,
                     0,
@@ -341,6 +341,8 @@ namespace RadioMixerAutomation
 
             // Valid because lstAds order matches items.
             items.RemoveAt(lstAds.SelectedIndex);
+            // Edits made before another ad is chosen must not go into the removed one.
+            _currentItem = null;
             lstAds.ClearSelected();
             RefreshList();
         }
@@ -374,7 +376,9 @@ namespace RadioMixerAutomation
         private void RefreshList()
         {
             // Clearing the items also clears the current selection, so the next
-            // lstAds_SelectedIndexChanged call sees -1.
+            // lstAds_SelectedIndexChanged call sees -1; the chosen ad is chosen again below, so
+            // an edit leaves it ready for Delete.
+            int selected = lstAds.SelectedIndex;
             lstAds.Items.Clear();
 
             foreach (var item in items)
@@ -383,6 +387,12 @@ namespace RadioMixerAutomation
                     (item.Enabled ? "[ON]" : "[OFF]") +
                     $" {Path.GetFileName(item.FilePath)} ");
             }
+
+            // Chosen again without the change handler, as the ad shown is the same one.
+            lstAds.SelectedIndexChanged -= lstAds_SelectedIndexChanged;
+            if (selected < lstAds.Items.Count)
+                lstAds.SelectedIndex = selected;
+            lstAds.SelectedIndexChanged += lstAds_SelectedIndexChanged;
         }
 
         /// <summary>

@@ -261,9 +261,9 @@ namespace RadioMixerAutomation
         {
             try
             { 
-                // Any value int.TryParse accepts passes here, including 0 or negative numbers.
-                // Text like "abc" shows the warning and saves nothing.
-                if (!int.TryParse(txtWebPort.Text, out int port))
+                // Only a whole number from 1 to 65535 passes; anything else, such as "abc", 0 or
+                // 70000, shows the warning and saves nothing.
+                if (!int.TryParse(txtWebPort.Text, out int port) || port < 1 || port > 65535)
                 {
                     MessageBox.Show(T("Invalid port", "InvalidPort"), T("Error", "Error"),
                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -277,9 +277,9 @@ namespace RadioMixerAutomation
                 webView21.Source = new Uri($"http://localhost:{port}");
                 MessageBox.Show(T("Webserver restarted on new port", "WebServerRestarted"), T("Info", "Info"), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-
+                MessageBox.Show(ex.Message, T("Error", "Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }

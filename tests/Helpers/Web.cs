@@ -9,13 +9,16 @@ namespace RadioMixerAutomation.Tests
         public const string LiveDj = "CHANGE_ME_WEB_LIVE_PASSWORD";
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
-        public static (int Status, string Body) Get(string path, string password = null, int? port = null)
+        public static (int Status, string Body) Get(string path, string password = null, int? port = null) =>
+            Ui.Await(GetAsync(path, password, port));
+
+        public static Task<(int Status, string Body)> GetAsync(string path, string password = null, int? port = null)
         {
             var request = new HttpRequestMessage(HttpMethod.Get, $"http://127.0.0.1:{port ?? Ui.Port}{path}");
             if (password != null)
                 request.Headers.Add("X-Password", password);
 
-            return Ui.Await(Send(request));
+            return Send(request);
         }
 
         private static async Task<(int, string)> Send(HttpRequestMessage request)
