@@ -267,8 +267,9 @@ public partial class MainForm : Form
     }
 
     /// <summary>
-    /// Scales the whole clip by one gain so its overall RMS level lands on targetDb. The gain is
-    /// not adjusted per section.
+    /// Scales the whole clip by one gain so its overall RMS level lands on targetDb, or lower
+    /// where that gain would take the loudest sample past full scale. The gain is not adjusted
+    /// per section.
     /// </summary>
     private ISampleProvider NormalizeToDb(
     ISampleProvider source,
