@@ -477,7 +477,7 @@ namespace RadioAutomation
                 ShowMessage("Bestanden toevoegen...", "Add files...", "Info");
 
                 // Extensions are compared after `ToLower`, so ".MP3" matches as well.
-                var extensions = new[] { ".mp3", ".wav", ".wma", ".flac", ".mpeg" };
+                var extensions = LibraryExtensions;
 
                 // 🔥 bestanden verzamelen in background thread
                 List<string> files;

@@ -48,11 +48,15 @@ namespace RadioAutomation
         }
 
         /// <summary>
+        /// The audio files a folder scan takes into the library, compared after `ToLower`.
+        /// </summary>
+        private static readonly string[] LibraryExtensions = { ".mp3", ".wav", ".wma", ".flac", ".mpeg" };
+
+        /// <summary>
         /// Adds the audio files that appeared in the library's folders since they were added.
         /// </summary>
         private void BtnRefreshFiles_Click(object sender, EventArgs e)
         {
-            var extensions = new[] { ".mp3", ".wav", ".wma", ".flac", ".mpeg" };
             var folders = playlist
                 .Select(t => Path.GetDirectoryName(t.FilePath))
                 .Distinct(StringComparer.OrdinalIgnoreCase)
@@ -62,7 +66,7 @@ namespace RadioAutomation
             foreach (var folder in folders)
             {
                 foreach (var file in Directory.GetFiles(folder)
-                             .Where(f => extensions.Contains(Path.GetExtension(f).ToLower())))
+                             .Where(f => LibraryExtensions.Contains(Path.GetExtension(f).ToLower())))
                 {
                     AddTrackIfNew(file);
                 }
