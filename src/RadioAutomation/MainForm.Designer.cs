@@ -257,7 +257,7 @@ namespace RadioAutomation
             BtnNextTrack.Location = new Point(128, 18);
             BtnNextTrack.Name = "BtnNextTrack";
             BtnNextTrack.Size = new Size(100, 30);
-            BtnNextTrack.TabIndex = MAX_MISSING_FILES;
+            BtnNextTrack.TabIndex = 10;
             BtnNextTrack.Text = "Next Track";
             BtnNextTrack.UseVisualStyleBackColor = false;
             BtnNextTrack.Click += BtnNextTrack_Click;
@@ -279,7 +279,7 @@ namespace RadioAutomation
             panelPlayer1.Anchor = AnchorStyles.Top;
             panelPlayer1.BorderStyle = BorderStyle.FixedSingle;
             panelPlayer1.Controls.Add(lblPlayer1Track);
-            panelPlayer1.Location = new Point(MAX_RECENT_FOLDERS, 21);
+            panelPlayer1.Location = new Point(20, 21);
             panelPlayer1.Name = "panelPlayer1";
             panelPlayer1.Size = new Size(554, 38);
             panelPlayer1.TabIndex = 12;
@@ -320,14 +320,14 @@ namespace RadioAutomation
             // 
             pbPlayer1.Location = new Point(21, 61);
             pbPlayer1.Name = "pbPlayer1";
-            pbPlayer1.Size = new Size(552, MAX_MISSING_FILES);
+            pbPlayer1.Size = new Size(552, 10);
             pbPlayer1.TabIndex = 0;
             // 
             // pbPlayer2
             // 
             pbPlayer2.Location = new Point(597, 61);
             pbPlayer2.Name = "pbPlayer2";
-            pbPlayer2.Size = new Size(555, MAX_MISSING_FILES);
+            pbPlayer2.Size = new Size(555, 10);
             pbPlayer2.TabIndex = 2;
             // 
             // lblPlayer1Time
@@ -335,7 +335,7 @@ namespace RadioAutomation
             lblPlayer1Time.Anchor = AnchorStyles.Top;
             lblPlayer1Time.Location = new Point(170, 74);
             lblPlayer1Time.Name = "lblPlayer1Time";
-            lblPlayer1Time.Size = new Size(250, MAX_RECENT_FOLDERS);
+            lblPlayer1Time.Size = new Size(250, 20);
             lblPlayer1Time.TabIndex = 1;
             lblPlayer1Time.Text = "--:--";
             lblPlayer1Time.TextAlign = ContentAlignment.MiddleCenter;
@@ -345,7 +345,7 @@ namespace RadioAutomation
             lblPlayer2Time.Anchor = AnchorStyles.Top;
             lblPlayer2Time.Location = new Point(743, 74);
             lblPlayer2Time.Name = "lblPlayer2Time";
-            lblPlayer2Time.Size = new Size(250, MAX_RECENT_FOLDERS);
+            lblPlayer2Time.Size = new Size(250, 20);
             lblPlayer2Time.TabIndex = 3;
             lblPlayer2Time.Text = "--:--";
             lblPlayer2Time.TextAlign = ContentAlignment.MiddleCenter;
@@ -934,7 +934,7 @@ namespace RadioAutomation
             // numericSilenceDb
             // 
             numericSilenceDb.Location = new Point(194, 23);
-            numericSilenceDb.Maximum = new decimal(new int[] { MAX_MISSING_FILES, 0, 0, int.MinValue });
+            numericSilenceDb.Maximum = new decimal(new int[] { 10, 0, 0, int.MinValue });
             numericSilenceDb.Minimum = new decimal(new int[] { 60, 0, 0, int.MinValue });
             numericSilenceDb.Name = "numericSilenceDb";
             numericSilenceDb.Size = new Size(48, 23);
@@ -946,7 +946,7 @@ namespace RadioAutomation
             // 
             lblFadeTime.Location = new Point(6, 26);
             lblFadeTime.Name = "lblFadeTime";
-            lblFadeTime.Size = new Size(112, MAX_RECENT_FOLDERS);
+            lblFadeTime.Size = new Size(112, 20);
             lblFadeTime.TabIndex = 0;
             lblFadeTime.Text = "Fade music (sec)";
             // 
@@ -1027,7 +1027,7 @@ namespace RadioAutomation
             // 
             lblMinInterval.Location = new Point(655, 26);
             lblMinInterval.Name = "lblMinInterval";
-            lblMinInterval.Size = new Size(117, MAX_RECENT_FOLDERS);
+            lblMinInterval.Size = new Size(117, 20);
             lblMinInterval.TabIndex = 0;
             lblMinInterval.Text = "Song interval (hour)";
             // 
@@ -1080,7 +1080,7 @@ namespace RadioAutomation
             // nudJingleFade
             // 
             nudJingleFade.Location = new Point(124, 24);
-            nudJingleFade.Maximum = new decimal(new int[] { MAX_MISSING_FILES, 0, 0, 0 });
+            nudJingleFade.Maximum = new decimal(new int[] { 10, 0, 0, 0 });
             nudJingleFade.Name = "nudJingleFade";
             nudJingleFade.Size = new Size(48, 23);
             nudJingleFade.TabIndex = 1;
@@ -1121,7 +1121,7 @@ namespace RadioAutomation
             nudJingleLimiterMax.Minimum = new decimal(new int[] { 50, 0, 0, 0 });
             nudJingleLimiterMax.Name = "nudJingleLimiterMax";
             nudJingleLimiterMax.Size = new Size(48, 23);
-            nudJingleLimiterMax.TabIndex = MAX_RECENT_FOLDERS;
+            nudJingleLimiterMax.TabIndex = 20;
             nudJingleLimiterMax.Value = new decimal(new int[] { 70, 0, 0, 0 });
             // 
             // lblJingleInterval
@@ -1234,7 +1234,7 @@ namespace RadioAutomation
             txtNaNieuwsJingle.Name = "txtNaNieuwsJingle";
             txtNaNieuwsJingle.ReadOnly = true;
             txtNaNieuwsJingle.Size = new Size(611, 23);
-            txtNaNieuwsJingle.TabIndex = MAX_MISSING_FILES;
+            txtNaNieuwsJingle.TabIndex = 10;
             // 
             // txtVoorNieuwsJingle
             // 
@@ -1361,7 +1361,7 @@ namespace RadioAutomation
             btnVerwijderItem.Location = new Point(9, 627);
             btnVerwijderItem.Name = "btnVerwijderItem";
             btnVerwijderItem.Size = new Size(206, 23);
-            btnVerwijderItem.TabIndex = MAX_MISSING_FILES;
+            btnVerwijderItem.TabIndex = 10;
             btnVerwijderItem.Text = "Remove selected item";
             btnVerwijderItem.UseVisualStyleBackColor = true;
             btnVerwijderItem.Click += btnVerwijderItem_Click;
@@ -1383,7 +1383,7 @@ namespace RadioAutomation
             // numReclameVoor
             // 
             numReclameVoor.Location = new Point(16, 23);
-            numReclameVoor.Maximum = new decimal(new int[] { MAX_RECENT_FOLDERS, 0, 0, 0 });
+            numReclameVoor.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             numReclameVoor.Name = "numReclameVoor";
             numReclameVoor.Size = new Size(53, 23);
             numReclameVoor.TabIndex = 4;
@@ -1404,7 +1404,7 @@ namespace RadioAutomation
             // numReclameNa
             // 
             numReclameNa.Location = new Point(16, 52);
-            numReclameNa.Maximum = new decimal(new int[] { MAX_RECENT_FOLDERS, 0, 0, 0 });
+            numReclameNa.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             numReclameNa.Name = "numReclameNa";
             numReclameNa.Size = new Size(53, 23);
             numReclameNa.TabIndex = 5;
@@ -1567,7 +1567,7 @@ namespace RadioAutomation
             numMaxPerDag.Location = new Point(6, 80);
             numMaxPerDag.Name = "numMaxPerDag";
             numMaxPerDag.Size = new Size(53, 23);
-            numMaxPerDag.TabIndex = MAX_MISSING_FILES;
+            numMaxPerDag.TabIndex = 10;
             numMaxPerDag.ValueChanged += numMaxPerDag_ValueChanged;
             // 
             // label13
