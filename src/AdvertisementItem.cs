@@ -15,5 +15,5 @@ public class AdvertisementItem
     /// </summary>
     public bool[] SelectedHours { get; set; } = new bool[24];
     public bool[] SelectedDays { get; set; } = new bool[7];
-    public bool UseFixedClockMinutes { get; set; } // ✅ True της fixtime
+    public bool UseFixedClockMinutes { get; set; } // True: plays at fixed minutes of the clock
 }

@@ -587,7 +587,7 @@ setInterval(loadSysInfo, 5000);
                 c.Response.StatusCode = 401;
                 return;
             }
-            await c.Response.WriteAsync(string.Join("\n", _mainForm.ExternalGetNext10SchedulerItems()));
+            await c.Response.WriteAsync(string.Join("\n", _mainForm.ExternalGetNextSchedulerItems()));
         });
 
         app.MapGet("/updatescheduler", async c =>

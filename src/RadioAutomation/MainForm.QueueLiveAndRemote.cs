@@ -380,13 +380,13 @@ namespace RadioAutomation
             BtnStartAutoDJ_Click(BtnStartAutoDJ, EventArgs.Empty);
         }
 
-        public List<string> ExternalGetNext10SchedulerItems()
+        public List<string> ExternalGetNextSchedulerItems()
         {
             if (InvokeRequired)
-                return (List<string>)Invoke(new Func<List<string>>(ExternalGetNext10SchedulerItems));
-            // Reads the queue front to back without removing anything; Take stops at
-            // MAX_RECENT_FOLDERS entries or at the end of a shorter queue.
-            return scheduler.Take(MAX_RECENT_FOLDERS).Select(t => $"{t.FolderName} - {t.Artist} - {t.Title}").ToList();
+                return (List<string>)Invoke(new Func<List<string>>(ExternalGetNextSchedulerItems));
+            // Reads the queue front to back without removing anything; Take stops at 20 entries
+            // or at the end of a shorter queue.
+            return scheduler.Take(20).Select(t => $"{t.FolderName} - {t.Artist} - {t.Title}").ToList();
         }
 
         public void ExternalStop()
@@ -453,10 +453,9 @@ namespace RadioAutomation
         {
             try
             {
-                string value = ExternalNowPlaying();
                 // The whole file is replaced on each call, so it only ever holds the latest title;
                 // write errors are ignored.
-                File.WriteAllText(_nowPlayingFile, value);
+                File.WriteAllText(_nowPlayingFile, ExternalNowPlaying());
             }
             catch
             {
@@ -676,8 +675,8 @@ namespace RadioAutomation
                 return;
             }
 
-            // Schrijf naar PlayNow.txt
-            UpdateNowPlayingFile1(title);
+            // Schrijf naar NowPlaying.txt
+            WriteStreamTitleToNowPlayingFile(title);
 
             // The file gets the bare title, while ExternalNowPlaying returns it with the "(Stream)
             // " prefix.
@@ -699,13 +698,12 @@ namespace RadioAutomation
 
     
 
-        private void UpdateNowPlayingFile1(string StreamTitle)
+        private void WriteStreamTitleToNowPlayingFile(string streamTitle)
         {
             try
             {
-                string value = StreamTitle;
                 // Writes the stream title as given, with no prefix; write errors are ignored.
-                File.WriteAllText(_nowPlayingFile, value);
+                File.WriteAllText(_nowPlayingFile, streamTitle);
             }
             catch { }
         }
@@ -763,12 +761,10 @@ namespace RadioAutomation
             // --- CLIP-LEDS ---
             int totalBlocks = 80;
 
-            float gain = vuGain;
-
             // The level is multiplied by vuGain, as in the paint handlers; with gain 1.0 a level of
             // 0.9 gives block 72 and lights the clip LED.
-            int filledLeftFinal = Math.Clamp((int)((vuLeft * gain) * totalBlocks), 0, totalBlocks - 1);
-            int filledRightFinal = Math.Clamp((int)((vuRight * gain) * totalBlocks), 0, totalBlocks - 1);
+            int filledLeftFinal = Math.Clamp((int)(vuLeft * vuGain * totalBlocks), 0, totalBlocks - 1);
+            int filledRightFinal = Math.Clamp((int)(vuRight * vuGain * totalBlocks), 0, totalBlocks - 1);
 
             panelClipLeft.BackColor = (filledLeftFinal >= 72) ? Color.Red : Color.DarkRed;
             panelClipRight.BackColor = (filledRightFinal >= 72) ? Color.Red : Color.DarkRed;
@@ -1107,7 +1103,7 @@ namespace RadioAutomation
             // The fade always starts from 0 whatever the current volume and sets steps + 1 values
             // from 0 to target, waiting ms / steps between them; integer division rounds the wait
             // down.
-            int steps = MAX_RECENT_FOLDERS;
+            int steps = 20;
             int delay = ms / steps;
             float start = 0f;
 

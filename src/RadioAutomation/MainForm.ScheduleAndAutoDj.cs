@@ -109,7 +109,7 @@ namespace RadioAutomation
                 if (IsRefusedFromLibrary(track))
                     return;
 
-                // 3. Toevoegen op gewenste plek
+                // Toevoegen op gewenste plek
                 ListViewItem newScheduleItem = CreateScheduleItem(track);
                 // `targetIndex` is at most `Count` here (a hovered row index or `Count`), so
                 // `Insert` stays in range. Dropping on empty space appends.
@@ -143,7 +143,7 @@ namespace RadioAutomation
         /// </summary>
         private bool IsRefusedFromLibrary(Track track)
         {
-            // 1. 24h-slot check
+            // 24h-slot check
             if (track.LastPlayed is DateTime lastPlayed)
             {
                 // Example: last played at 10:00 with `MinIntervalHours` 24 blocks the drop
@@ -161,7 +161,7 @@ namespace RadioAutomation
                 }
             }
 
-            // 2. Dubbelcheck
+            // Dubbelcheck
             if (IsTrackAlreadyScheduled(track))
             {
                 // A track may appear only once in the schedule, so a second copy from the
@@ -477,7 +477,6 @@ namespace RadioAutomation
                 ShowMessage("Bestanden toevoegen...", "Add files...", "Info");
 
                 // Extensions are compared after `ToLower`, so ".MP3" matches as well.
-                var extensions = LibraryExtensions;
 
                 // 🔥 bestanden verzamelen in background thread
                 List<string> files;
@@ -485,7 +484,7 @@ namespace RadioAutomation
                 {
                     files = await Task.Run(() =>
                         Directory.GetFiles(fbd.SelectedPath, "*.*", SearchOption.AllDirectories)
-                            .Where(f => extensions.Contains(Path.GetExtension(f).ToLower()))
+                            .Where(f => LibraryExtensions.Contains(Path.GetExtension(f).ToLower()))
                             .ToList()
                     );
                 }

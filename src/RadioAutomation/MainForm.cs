@@ -25,7 +25,7 @@ namespace RadioAutomation
 {
     public partial class MainForm : Form
     {
-        #region key necessary things for EnsureDllSafe()
+        #region Keeping the PC awake, and the web server
 
         /// <summary>
         /// Win32 call that tells Windows the thread still needs the system and/or display awake; it
@@ -52,7 +52,7 @@ namespace RadioAutomation
         /// </summary>
         private WebServer _webServer;
         private WebControlForm _webControlForm;
-        #endregion key necessary things for EnsureDllSafe()
+        #endregion Keeping the PC awake, and the web server
 
 
 
@@ -538,7 +538,7 @@ namespace RadioAutomation
         public MainForm()
         {
             InitializeComponent();
-            // MAKE THE DATABASE HEREEEEEEEEEEE
+            // The database is made first.
             database = new DatabaseService("planner.db");
             // Database initialization runs before the first read from it, in
             // LoadReclameItemsFromDatabase.

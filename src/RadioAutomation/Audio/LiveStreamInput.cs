@@ -70,7 +70,7 @@ public class LiveStreamInput : ISampleProvider, IDisposable
     // =========================
     // CONNECT
     // =========================
-    public bool Connect(string url) // LiveStreamInput.Connect
+    public bool Connect(string url)
     {
         try
         {
@@ -122,7 +122,7 @@ public class LiveStreamInput : ISampleProvider, IDisposable
     // =========================
     // READ AUDIO
     // =========================
-    public int Read(float[] buffer, int offset, int count) // LiveStreamInput.Read
+    public int Read(float[] buffer, int offset, int count)
     {
         // Update lastAudioTime when news is active (so live doesn't timeout during news)
         if (MainForm.Instance != null && MainForm.Instance.NewsActive)
@@ -211,7 +211,7 @@ public class LiveStreamInput : ISampleProvider, IDisposable
         return read;
     }
 
-    public void ResetSilenceState() // LiveStreamInput.ResetSilenceState
+    public void ResetSilenceState()
     {
         // Reset lastAudioTime to now, so IsSilentTooLong() returns false
         lastAudioTime = DateTime.Now;
@@ -219,14 +219,14 @@ public class LiveStreamInput : ISampleProvider, IDisposable
         audioAboveThresholdSince = DateTime.MinValue;
     }
 
-    public bool IsSilentTooLong() // LiveStreamInput.IsSilentTooLong
+    public bool IsSilentTooLong()
     {
         // With the default of 15, this becomes true once more than 15 s have passed since
         // lastAudioTime was last set.
         return (DateTime.Now - lastAudioTime).TotalSeconds > SilenceTimeoutSeconds;
     }
 
-    public void Disconnect() // LiveStreamInput.Disconnect
+    public void Disconnect()
     {
         // Set before disconnecting so the watcher sees a deliberate stop and does not reconnect.
         manualStop = true;
@@ -267,7 +267,7 @@ public class LiveStreamInput : ISampleProvider, IDisposable
     // =========================
     // RECONNECT WATCHER
     // =========================
-    private void StartReconnectWatcher() // LiveStreamInput.StartReconnectWatcher
+    private void StartReconnectWatcher()
     {
         reconnectCts?.Cancel();
         var cts = new CancellationTokenSource();
@@ -309,7 +309,7 @@ public class LiveStreamInput : ISampleProvider, IDisposable
     // =========================
     // METADATA (ICY)
     // =========================
-    private void MetadataLoop(string url, CancellationToken token) // LiveStreamInput.MetadataLoop
+    private void MetadataLoop(string url, CancellationToken token)
     {
         while (!token.IsCancellationRequested)
         {
@@ -365,7 +365,7 @@ public class LiveStreamInput : ISampleProvider, IDisposable
     /// Loops because Stream.Read can return fewer bytes than asked for; returns false when the
     /// stream ends early.
     /// </summary>
-    private static bool ReadExactly(Stream stream, byte[] buffer, int count) // LiveStreamInput.ReadExactly
+    private static bool ReadExactly(Stream stream, byte[] buffer, int count)
     {
         int offset = 0;
         while (offset < count)
@@ -381,7 +381,7 @@ public class LiveStreamInput : ISampleProvider, IDisposable
         return true;
     }
 
-    private void ParseMetadata(string meta) // LiveStreamInput.ParseMetadata
+    private void ParseMetadata(string meta)
     {
         if (string.IsNullOrWhiteSpace(meta)) return;
 
