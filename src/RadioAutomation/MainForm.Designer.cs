@@ -47,7 +47,7 @@ namespace RadioAutomation
             this.chkArtist = new CheckBox();
             this.button2 = new Button();
             this.Stplive = new Button();
-            this.panelVuTest = new Panel();
+            this.panelVuLeft = new Panel();
             this.panelVuRight = new Panel();
             this.panelClipLeft = new Panel();
             this.panelClipRight = new Panel();
@@ -469,14 +469,14 @@ namespace RadioAutomation
             Stplive.UseVisualStyleBackColor = false;
             Stplive.Click += Stplive_Click;
             // 
-            // panelVuTest
+            // panelVuLeft
             // 
-            panelVuTest.Anchor = AnchorStyles.Top;
-            panelVuTest.BackColor = Color.Black;
-            panelVuTest.Location = new Point(31, 32);
-            panelVuTest.Name = "panelVuTest";
-            panelVuTest.Size = new Size(510, 12);
-            panelVuTest.TabIndex = 39;
+            panelVuLeft.Anchor = AnchorStyles.Top;
+            panelVuLeft.BackColor = Color.Black;
+            panelVuLeft.Location = new Point(31, 32);
+            panelVuLeft.Name = "panelVuLeft";
+            panelVuLeft.Size = new Size(510, 12);
+            panelVuLeft.TabIndex = 39;
             // 
             // panelVuRight
             // 
@@ -651,7 +651,7 @@ namespace RadioAutomation
             groupBox9.Controls.Add(label8);
             groupBox9.Controls.Add(panelVuRight);
             groupBox9.Controls.Add(panel1);
-            groupBox9.Controls.Add(panelVuTest);
+            groupBox9.Controls.Add(panelVuLeft);
             groupBox9.Controls.Add(panelClipLeft);
             groupBox9.Controls.Add(panelClipRight);
             groupBox9.Location = new Point(12, 104);
@@ -1473,7 +1473,7 @@ namespace RadioAutomation
             chkZondag.TabIndex = 18;
             chkZondag.Text = "Zo";
             chkZondag.UseVisualStyleBackColor = true;
-            chkZondag.CheckedChanged += chkMaandag_CheckedChanged_1;
+            chkZondag.CheckedChanged += chkWeekdag_CheckedChanged;
             // 
             // chkZaterdag
             // 
@@ -1486,7 +1486,7 @@ namespace RadioAutomation
             chkZaterdag.TabIndex = 17;
             chkZaterdag.Text = "Za";
             chkZaterdag.UseVisualStyleBackColor = true;
-            chkZaterdag.CheckedChanged += chkMaandag_CheckedChanged_1;
+            chkZaterdag.CheckedChanged += chkWeekdag_CheckedChanged;
             // 
             // chkVrijdag
             // 
@@ -1499,7 +1499,7 @@ namespace RadioAutomation
             chkVrijdag.TabIndex = 16;
             chkVrijdag.Text = "Vr";
             chkVrijdag.UseVisualStyleBackColor = true;
-            chkVrijdag.CheckedChanged += chkMaandag_CheckedChanged_1;
+            chkVrijdag.CheckedChanged += chkWeekdag_CheckedChanged;
             // 
             // chkDonderdag
             // 
@@ -1512,7 +1512,7 @@ namespace RadioAutomation
             chkDonderdag.TabIndex = 15;
             chkDonderdag.Text = "Do";
             chkDonderdag.UseVisualStyleBackColor = true;
-            chkDonderdag.CheckedChanged += chkMaandag_CheckedChanged_1;
+            chkDonderdag.CheckedChanged += chkWeekdag_CheckedChanged;
             // 
             // chkWoensdag
             // 
@@ -1525,7 +1525,7 @@ namespace RadioAutomation
             chkWoensdag.TabIndex = 14;
             chkWoensdag.Text = "Wo";
             chkWoensdag.UseVisualStyleBackColor = true;
-            chkWoensdag.CheckedChanged += chkMaandag_CheckedChanged_1;
+            chkWoensdag.CheckedChanged += chkWeekdag_CheckedChanged;
             // 
             // chkDinsdag
             // 
@@ -1538,7 +1538,7 @@ namespace RadioAutomation
             chkDinsdag.TabIndex = 13;
             chkDinsdag.Text = "Di";
             chkDinsdag.UseVisualStyleBackColor = true;
-            chkDinsdag.CheckedChanged += chkMaandag_CheckedChanged_1;
+            chkDinsdag.CheckedChanged += chkWeekdag_CheckedChanged;
             // 
             // chkMaandag
             // 
@@ -1551,7 +1551,7 @@ namespace RadioAutomation
             chkMaandag.TabIndex = 12;
             chkMaandag.Text = "Ma";
             chkMaandag.UseVisualStyleBackColor = true;
-            chkMaandag.CheckedChanged += chkMaandag_CheckedChanged_1;
+            chkMaandag.CheckedChanged += chkWeekdag_CheckedChanged;
             // 
             // label16
             // 

@@ -471,7 +471,7 @@ namespace RadioAutomation
         /// Copies all seven weekday checkboxes into the item, whichever one changed, and saves them
         /// with a single UpdateWeekdagen call.
         /// </summary>
-        private void chkMaandag_CheckedChanged_1(object sender, EventArgs e)
+        private void chkWeekdag_CheckedChanged(object sender, EventArgs e)
         {
 
             if (isLoadingItem)
@@ -502,9 +502,7 @@ namespace RadioAutomation
             if (isLoadingItem)
                 return;
 
-            object selectedObj = lstReclameFiles.SelectedItem;
-
-            ReclameItem item = selectedObj as ReclameItem;
+            ReclameItem item = lstReclameFiles.SelectedItem as ReclameItem;
             if (item == null)
                 return;
 
@@ -789,11 +787,11 @@ namespace RadioAutomation
         {
             try
             {
-                using (FolderBrowserDialog fdb = new FolderBrowserDialog())
+                using (FolderBrowserDialog fbd = new FolderBrowserDialog())
                 {
-                    if (fdb.ShowDialog() == DialogResult.OK)
+                    if (fbd.ShowDialog() == DialogResult.OK)
                     {
-                        txtNieuwsMap.Text = fdb.SelectedPath;
+                        txtNieuwsMap.Text = fbd.SelectedPath;
                         database.UpdateMappen(txtNieuwsMap.Text, txtOutputMap.Text);
                     }
                 }

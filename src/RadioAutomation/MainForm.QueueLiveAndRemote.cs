@@ -161,7 +161,7 @@ namespace RadioAutomation
 
             // A refill starts only when fewer than 3 tracks are left; with 2 queued it runs, with
             // 3 it does not.
-            if (scheduler.Count >= 3)
+            if (scheduler.Count >= MIN_SCHEDULER_ITEMS)
                 return;
 
             schedulerRefillInProgress = true;
@@ -520,14 +520,14 @@ namespace RadioAutomation
             var jingles = database.GetJingles();
             // The jingle tuple comes in path and enabled pairs: start, before news, after news and
             // end.
-            txtBeginJingle.Text = jingles.Item1;
-            chkBeginJingle.Checked = jingles.Item2;
-            txtVoorNieuwsJingle.Text = jingles.Item3;
-            chkVoorNieuwsJingle.Checked = jingles.Item4;
-            txtNaNieuwsJingle.Text = jingles.Item5;
-            chkNaNieuwsJingle.Checked = jingles.Item6;
-            txtEindJingle.Text = jingles.Item7;
-            chkEindJingle.Checked = jingles.Item8;
+            txtBeginJingle.Text = jingles.BeginFile;
+            chkBeginJingle.Checked = jingles.BeginChecked;
+            txtVoorNieuwsJingle.Text = jingles.VoorFile;
+            chkVoorNieuwsJingle.Checked = jingles.VoorChecked;
+            txtNaNieuwsJingle.Text = jingles.NaFile;
+            chkNaNieuwsJingle.Checked = jingles.NaChecked;
+            txtEindJingle.Text = jingles.EindFile;
+            chkEindJingle.Checked = jingles.EindChecked;
 
             // Planner aan/uit ophalen en toepassen
             bool enabled = database.GetPlannerEnabled();
@@ -773,11 +773,11 @@ namespace RadioAutomation
 
         }
 
-        private void PanelVuTest_Paint(object sender, PaintEventArgs e)
+        private void PanelVuLeft_Paint(object sender, PaintEventArgs e)
         {
             int totalBlocks = 80;
-            int width = panelVuTest.Width;
-            int height = panelVuTest.Height;
+            int width = panelVuLeft.Width;
+            int height = panelVuLeft.Height;
             // Integer division, so pixels left over on the right stay black.
             int blockWidth = width / totalBlocks;
 

@@ -625,7 +625,7 @@ namespace RadioAutomation
             vuTimer.Interval = 30;
             vuTimer.Tick += (s, e) =>
             {
-                panelVuTest.Invalidate();
+                panelVuLeft.Invalidate();
                 panelVuRight.Invalidate();
             };
             vuTimer.Start();
@@ -648,7 +648,7 @@ namespace RadioAutomation
 
             // The Paint handlers are attached after vuTimer has started, but the constructor runs
             // on the UI thread, so no tick runs before they are in place.
-            panelVuTest.Paint += PanelVuTest_Paint;
+            panelVuLeft.Paint += PanelVuLeft_Paint;
             panelVuRight.Paint += PanelVuRight_Paint;
             
 
@@ -1001,9 +1001,9 @@ namespace RadioAutomation
         private Button button2;
         private Button Stplive;
         /// <summary>
-        /// Repainted every 30 ms by vuTimer through PanelVuTest_Paint.
+        /// Repainted every 30 ms by vuTimer through PanelVuLeft_Paint.
         /// </summary>
-        private Panel panelVuTest;
+        private Panel panelVuLeft;
         private Panel panelVuRight;
         private Panel panelClipLeft;
         private Panel panelClipRight;
