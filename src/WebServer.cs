@@ -55,7 +55,6 @@ public class WebServer
             {
                 if (now - _activeLogins[key] > LoginTimeout)
                 {
-                    var expired = Users.FirstOrDefault(u => u.Password == key);
                     _activeLogins.Remove(key);
                 }
             }
@@ -542,8 +541,6 @@ setInterval(loadSysInfo, 5000);
                 return;
             }
 
-            var name = GetUserNameFromContext(c);
-            var pw = c.Request.Headers["X-Password"].ToString();
             await c.Response.WriteAsync(_mainForm.ExternalGetPlayMode());
         });
 
@@ -696,7 +693,7 @@ RadioAutomation.Logger.Log(
                 return;
             }
 
-            var (l, r, peakL, peakR) = _mainForm.ExternalGetVuMeter();
+            var (l, r, _, _) = _mainForm.ExternalGetVuMeter();
 
             string outL = l.ToString(CultureInfo.InvariantCulture);
             string outR = r.ToString(CultureInfo.InvariantCulture);

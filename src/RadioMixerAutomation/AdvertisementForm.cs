@@ -65,7 +65,9 @@ namespace RadioMixerAutomation
             main.RemoveDeletedAdvertisementsFromScheduler();
         }
     };
-}        private void HourButton_Click(object sender, EventArgs e)
+}
+
+        private void HourButton_Click(object sender, EventArgs e)
         {
             if (_currentItem == null) return;
             if (!(sender is Button b)) return;
@@ -266,8 +268,7 @@ namespace RadioMixerAutomation
         int my = centerY - (int)(minuteRadius * Math.Cos(a));
 
         Brush brush = Brushes.Gray;
-        int currentMinute = (int)nudInterval.Value % 60;
-        if (i == currentMinute) brush = Brushes.Red;
+        if (i == minute) brush = Brushes.Red;
 
         e.Graphics.FillEllipse(
             brush,
@@ -282,7 +283,7 @@ namespace RadioMixerAutomation
     // Rode lijn naar de hand
     // -----------------------------
     using var pen = new Pen(Color.Red, 2);
-    e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+    e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
     e.Graphics.DrawLine(pen, centerX, centerY, x, y);
 }
 
