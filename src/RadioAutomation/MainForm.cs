@@ -765,7 +765,6 @@ namespace RadioAutomation
         void StopLiveStream()
         {
             liveStreamActive = false;
-            liveStreamActive = false;
 
             if (liveVolume != null)
             {
